@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Tile : MonoBehaviour
+{
+	public Card Card;
+	public bool Activated = true;
+}
