@@ -495,9 +495,9 @@ public class TutorialScreen : PopupHelper
 		Vector3 startPos = _t.localPosition;
 		Vector3 endPos = text != null ? BubblePos : BubbleOffscreen;
 		float distance = Vector3.Distance(startPos, endPos);
-		// Offset of half the travel distance, passed to Berp, which only goes to 0.66667 of the
-		// way, so the bubble stops short with a bounce.
-		Vector3 DeltaPos = Vector3.up * (distance * 0.5f);
+		// Offset of half the travel, along it, passed to Berp, which only goes to 0.66667 of the
+		// way, so the bubble lands on endPos with a bounce.
+		Vector3 DeltaPos = (endPos - startPos) * 0.5f;
 		float t = 0.0f;
 		float seconds = text != null ? 0.6f : 0.3f;
 
