@@ -494,7 +494,6 @@ public class TutorialScreen : PopupHelper
 
 		Vector3 startPos = _t.localPosition;
 		Vector3 endPos = text != null ? BubblePos : BubbleOffscreen;
-		float distance = Vector3.Distance(startPos, endPos);
 		// Offset of half the travel, along it, passed to Berp, which only goes to 0.66667 of the
 		// way, so the bubble lands on endPos with a bounce.
 		Vector3 DeltaPos = (endPos - startPos) * 0.5f;
@@ -546,7 +545,7 @@ public class TutorialScreen : PopupHelper
         UpgradeButton[] items = ScoreBoard.Instance.BoostsArray;
         for (int i = 0; i < items.Length; i++)
         {
-            (items[i].GetComponent<BoxCollider>()).enabled = state;
+            items[i].GetComponent<BoxCollider>().enabled = state;
         }
 	}
 
